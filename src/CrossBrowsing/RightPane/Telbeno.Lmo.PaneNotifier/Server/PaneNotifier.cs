@@ -1949,7 +1949,7 @@ namespace Telbeno.Lmo.Server
 
                 if (dtoNavigator.SignalId != 0)
                 {
-                    CiteContext lastContext = Context.CiteContexts.Where(f => f.Signal == dtoNavigator.SignalId).Last();
+                    CiteContext lastContext = Context.CiteContexts.Where(f => f.Signal == dtoNavigator.SignalId).LastOrDefault();
                     if (lastContext != null)
                     {
                         dtoNavigator.TotalNumber = lastContext.End;
