@@ -124,10 +124,10 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         /// Finds a stored event.
         /// </summary>
         /// <param name="id">id of the event</param>
-        /// <returns>event, or null</returns>
+        /// <returns>first event of that id, or null</returns>
         public static XElement Event(Guid id)
         {
-            return Storage().Descendants("Event").SingleOrDefault(e => (Guid)e.Attribute("Id") == id);
+            return Storage().Descendants("Event").FirstOrDefault(e => (Guid)e.Attribute("Id") == id);
         }
 
         /// <summary>
