@@ -37,7 +37,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             notifier.ExecuteShowSharepointSite();
 
             Assert.Equal(new[] { "close", "sync", "sharepoint" }, raised);
-            Assert.Equal(new[] { "ExecuteShowPrgressBarOnLeftPane", "ExecuteHideProgressBarOnLeftPane" }, Panes.CommandNames);
+            Assert.Equal(Panes.ProgressCommands, Panes.CommandNames);
         }
 
         /// <summary>

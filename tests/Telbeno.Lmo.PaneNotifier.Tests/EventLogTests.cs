@@ -19,11 +19,6 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     public class EventLogTests
     {
         /// <summary>
-        /// The progress bar commands that each request sends the left pane.
-        /// </summary>
-        private static readonly string[] ProgressCommands = { "ExecuteShowPrgressBarOnLeftPane", "ExecuteHideProgressBarOnLeftPane" };
-
-        /// <summary>
         /// Job 1: the document is stored with an Init event; set again, it keeps its Init event; an empty id changes nothing.
         /// </summary>
         [Fact]
@@ -68,7 +63,8 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 6: search, suggest and entity click reach their handlers with the logged event as parent.
+        /// Job 6: search, suggest and entity click reach their handlers with the logged event as parent;
+        /// the research browser URL goes to search when it has a search option, else to the URL tab.
         /// </summary>
         [Fact]
         public void SearchSuggestAndEntityClickReachTheirHandlersUnderALoggedEvent()
@@ -91,7 +87,13 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             Panes.AssertEvent(received[0].ParentEventId, "Search", notifier.InitEventId);
             Panes.AssertEvent(received[1].ParentEventId, "Suggest", notifier.InitEventId);
             Panes.AssertEvent(received[2].ParentEventId, "BackgroundCitations", notifier.InitEventId);
-            Assert.Equal(ProgressCommands.Concat(ProgressCommands).Concat(ProgressCommands), Panes.CommandNames);
+            Assert.Equal(Panes.ProgressCommands.Concat(Panes.ProgressCommands).Concat(Panes.ProgressCommands), Panes.CommandNames);
+
+            notifier.OnShowGenericUrlEventHandler += (sender, e) => received.Add(e);
+            notifier.ExecuteShowResearchBrowserUrl(new BrowserGadgetEventArgs { SearchText = "tort", SelectedOptionForSearchRB = "Commentary" });
+            notifier.ExecuteShowResearchBrowserUrl(new BrowserGadgetEventArgs { SearchText = "Research browser" });
+            Assert.Equal("Commentary", option);
+            Assert.Equal(new[] { "tort", "Research browser" }, received.Skip(3).Select(e => e.SearchText));
         }
 
         /// <summary>
@@ -115,24 +117,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             Panes.AssertEvent(received[0].ParentEventId, "CaseModeQuery", notifier.InitEventId);
             Panes.AssertEvent(received[1].ParentEventId, "FormsPrecedentsMode", notifier.InitEventId);
             Assert.Equal("Forms and Precedents Mode", notifier.Document.CurrentOperation);
-            Assert.Equal(ProgressCommands.Concat(ProgressCommands), Panes.CommandNames);
-        }
-
-        /// <summary>
-        /// Job 6: the research browser URL goes to the search handler when it has a search option, else to the URL handler.
-        /// </summary>
-        [Fact]
-        public void ResearchBrowserUrlGoesToSearchOrToTheUrlTab()
-        {
-            RightPaneNotifier notifier = Panes.Notifier();
-            List<string> raised = new List<string>();
-            notifier.OnSearchEventHandler += (sender, e, selected) => raised.Add("search " + selected);
-            notifier.OnShowGenericUrlEventHandler += (sender, e) => raised.Add("url " + e.TabLink);
-
-            notifier.ExecuteShowResearchBrowserUrl(new BrowserGadgetEventArgs { SearchText = "tort", SelectedOptionForSearchRB = "Commentary" });
-            notifier.ExecuteShowResearchBrowserUrl(new BrowserGadgetEventArgs { TabLink = "http://127.0.0.1/rb" });
-
-            Assert.Equal(new[] { "search Commentary", "url http://127.0.0.1/rb" }, raised);
+            Assert.Equal(Panes.ProgressCommands.Concat(Panes.ProgressCommands), Panes.CommandNames);
         }
 
         /// <summary>
@@ -142,7 +127,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         public void CitatorReportIsLoggedUnderTheLastDocumentOperation()
         {
             RightPaneNotifier notifier = Panes.WithDocument();
-            Citation citation = new Citation { Display = "410 U.S. 113", Name = "Roe v. Wade", CiteUrl = "http://127.0.0.1/roe", ShepardReportUrl = "http://127.0.0.1/roe/report", Type = "caseCitation", CountryCode = "US" };
+            Citation citation = new Citation { Display = "410 U.S. 113", ShepardReportUrl = "http://127.0.0.1/roe/report" };
             Context context = new Context();
             List<BrowserGadgetEventArgs> received = new List<BrowserGadgetEventArgs>();
             notifier.OnShowShepardReportEventHandler += (sender, e) => received.Add(e);
@@ -235,7 +220,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             Assert.Equal("Smith v. Jones ", received.SearchText);
             Assert.Equal("http://127.0.0.1:8766/smith", received.TabLink);
             Assert.Equal(BrowserUrlType.WebSite, received.BrowserDataType);
-            Assert.Equal(ProgressCommands, Panes.CommandNames);
+            Assert.Equal(Panes.ProgressCommands, Panes.CommandNames);
         }
     }
 }

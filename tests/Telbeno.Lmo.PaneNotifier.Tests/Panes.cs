@@ -45,6 +45,11 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         public const string PipeName = "TelbenoTestsLeftPane";
 
         /// <summary>
+        /// The progress bar commands that a request of the right pane sends the left pane.
+        /// </summary>
+        public static readonly string[] ProgressCommands = { "ExecuteShowPrgressBarOnLeftPane", "ExecuteHideProgressBarOnLeftPane" };
+
+        /// <summary>
         /// The commands that reached the left pane stand-in since the last notifier was made.
         /// </summary>
         public static readonly List<KeyValuePair<string, object[]>> Commands = new List<KeyValuePair<string, object[]>>();
@@ -102,12 +107,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         public static RightPaneNotifier WithDocument()
         {
             RightPaneNotifier notifier = Notifier();
-            notifier.ExecuteSetDocumentProperties(new DocumentProperties { DocumentId = Guid.NewGuid(), Name = "Brief.docx", OfficeVersion = "16.0" });
-            lock (Commands)
-            {
-                Commands.Clear();
-            }
-
+            notifier.ExecuteSetDocumentProperties(new DocumentProperties { DocumentId = Guid.NewGuid(), Name = "Brief.docx" });
             return notifier;
         }
 
