@@ -87,12 +87,14 @@ namespace Telbeno.Lmo.Helper
         /// <returns>page with its data, or null when there is no such page</returns>
         private static XDocument ResolvePage(IEnumerable<XElement> fragments, string searchText, string pageId)
         {
-            XElement pageNode = new XDocument(ServiceClient.Current.ConfigurationDocument).Descendants("Page")
+            XElement configured = ServiceClient.Current.ConfigurationDocument.Descendants("Page")
                 .FirstOrDefault(p => string.Equals((string)p.Attribute("Id"), pageId, StringComparison.OrdinalIgnoreCase));
-            if (pageNode == null)
+            if (configured == null)
             {
                 return null;
             }
+
+            XElement pageNode = new XElement(configured);
 
             List<XAttribute> attributes = pageNode.DescendantsAndSelf().Attributes().ToList();
             IEnumerable<XElement> data = fragments.Where(f => string.Equals((string)f.Attribute("Page"), pageId, StringComparison.OrdinalIgnoreCase)

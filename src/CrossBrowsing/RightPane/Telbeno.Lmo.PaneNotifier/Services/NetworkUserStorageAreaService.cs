@@ -31,7 +31,7 @@ namespace Telbeno.Lmo.Services
         /// <param name="appType">Office application of the document</param>
         public void AddUpdateDocument(Guid documentId, string name, OfficeAppType appType)
         {
-            this.Update(storage =>
+            this.Use(storage =>
             {
                 XElement documents = storage.Root.Element("Documents");
                 XElement document = documents.Elements("Document").FirstOrDefault(d => (Guid)d.Attribute("Id") == documentId);
@@ -54,7 +54,7 @@ namespace Telbeno.Lmo.Services
         public string GetInitEvent(Guid documentId)
         {
             string initEvent = string.Empty;
-            this.Update(storage =>
+            this.Use(storage =>
             {
                 XElement found = storage.Root.Element("Events").Elements("Event")
                     .FirstOrDefault(e => (Guid)e.Attribute("DocumentId") == documentId && (string)e.Attribute("Action") == LmoAction.Init.ToString());
@@ -62,7 +62,7 @@ namespace Telbeno.Lmo.Services
                 {
                     initEvent = (string)found.Attribute("Id");
                 }
-            });
+            }, false);
             return initEvent;
         }
 
@@ -74,7 +74,7 @@ namespace Telbeno.Lmo.Services
         /// <param name="arguments">arguments of the event</param>
         public void AddEvent(Guid id, Guid parentId, LmoEventArguments arguments)
         {
-            this.Update(storage => storage.Root.Element("Events").Add(new XElement(
+            this.Use(storage => storage.Root.Element("Events").Add(new XElement(
                 "Event",
                 new XAttribute("Id", id),
                 new XAttribute("ParentId", parentId),
@@ -86,10 +86,11 @@ namespace Telbeno.Lmo.Services
         }
 
         /// <summary>
-        /// Loads the storage file, created when missing, lets an action read or change it and saves it.
+        /// Loads the storage file (a new one when it is missing), lets an action read or change it, and saves it when the action changes it.
         /// </summary>
         /// <param name="action">action on the storage</param>
-        private void Update(Action<XDocument> action)
+        /// <param name="save">whether the action changes the storage</param>
+        private void Use(Action<XDocument> action, bool save = true)
         {
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TelbenoConfiguration.TelbenoConfigurationInstance.GetSingleValue("UserStorageFolder"));
             string path = Path.Combine(folder, "UserStorage.xml");
@@ -98,7 +99,10 @@ namespace Telbeno.Lmo.Services
                 Directory.CreateDirectory(folder);
                 XDocument storage = File.Exists(path) ? XDocument.Load(path) : new XDocument(new XElement("UserStorage", new XElement("Documents"), new XElement("Events")));
                 action(storage);
-                storage.Save(path);
+                if (save)
+                {
+                    storage.Save(path);
+                }
             }
         }
     }
