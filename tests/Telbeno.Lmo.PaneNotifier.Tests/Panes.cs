@@ -155,7 +155,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TelbenoConfiguration.xml");
             string original = File.ReadAllText(path);
             XDocument settings = XDocument.Parse(original);
-            settings.Descendants("Setting").Single(s => (string)s.Attribute("Key") == key).SetAttributeValue("Value", value);
+            settings.Descendants("Setting").Where(s => (string)s.Attribute("Key") == key).ToList().ForEach(s => s.SetAttributeValue("Value", value));
             settings.Save(path);
             try
             {
