@@ -32,7 +32,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
             notifier.ExecuteShowCitedCases(null, 1, 6);
 
             Assert.Equal(2, received.Count);
-            Assert.Equal(new[] { "-2:6", "0:2", "3:1", "-1:1", "485:1" }, received[0].NavigationView.Select(r => r.SignalId + ":" + r.Count));
+            Assert.Equal(new[] { "-2:6", "0:2", "3:1", "-1:1", "-485:1" }, received[0].NavigationView.Select(r => r.SignalId + ":" + r.Count));
             Assert.Equal("Warning: Negative Treatment", received[0].NavigationView[1].NameOfCitationType);
             Assert.Equal(string.Empty, received[0].NavigationView[3].ImageLocation);
             Assert.Equal(received[0].ParentEventId, received[1].ParentEventId);

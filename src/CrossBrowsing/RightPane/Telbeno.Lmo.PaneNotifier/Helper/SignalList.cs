@@ -33,6 +33,7 @@ namespace Telbeno.Lmo.Helper
             { -1, "No Analysis Available" },
             { -3, "Not Validated" },
             { 485, "Ambiguous Citations" },
+            { -485, "Ambiguous Citations Not Validated" },
             { -404, "Unrecognised Citations" }
         };
 

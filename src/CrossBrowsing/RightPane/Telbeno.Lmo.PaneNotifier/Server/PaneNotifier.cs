@@ -1785,7 +1785,7 @@ namespace Telbeno.Lmo.Server
             signalArray = Context.Citations.Where(f => f.Signal == -485).ToArray();
             if (signalArray.Length > 0)
             {
-                citationToBeAdded = CreateCitation(citationToBeAdded, 485, signalArray, true);
+                citationToBeAdded = CreateCitation(citationToBeAdded, -485, signalArray, true);
                 navDTO.NavigationView.Add(citationToBeAdded);
             }
 
