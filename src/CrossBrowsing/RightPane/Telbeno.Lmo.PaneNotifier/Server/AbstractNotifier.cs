@@ -2,6 +2,8 @@ namespace Telbeno.Lmo.Server
 {
     using System;
     using System.IO.Pipes;
+    using System.Reflection;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Telbeno.Lmo.CommunicationModel;
@@ -53,13 +55,39 @@ namespace Telbeno.Lmo.Server
             using (NamedPipeClientStream pipe = new NamedPipeClientStream(".", this.PipeName, PipeDirection.InOut))
             {
                 pipe.Connect(ConnectTimeout);
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new MessageBinder() };
                 formatter.Serialize(pipe, new object[] { handle, command, args });
                 object answer = formatter.Deserialize(pipe);
                 if (answerHandler != null)
                 {
                     answerHandler(answer);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Lets the other pane's answer hold only the types that the panes' messages carry:
+        /// primitives, strings, objects, their arrays and the types of this library.
+        /// </summary>
+        private sealed class MessageBinder : SerializationBinder
+        {
+            /// <summary>
+            /// Gets the type of a serialized object, when a message may carry it.
+            /// </summary>
+            /// <param name="assemblyName">name of the type's assembly</param>
+            /// <param name="typeName">name of the type</param>
+            /// <returns>type</returns>
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Assembly library = typeof(AbstractNotifier).Assembly;
+                Type type = new AssemblyName(assemblyName).Name == library.GetName().Name ? library.GetType(typeName) : typeof(object).Assembly.GetType(typeName);
+                Type element = type != null && type.IsArray ? type.GetElementType() : type;
+                if (element == null || !(element.IsPrimitive || element == typeof(string) || element == typeof(object) || element.Assembly == library))
+                {
+                    throw new SerializationException("A message between the panes can't carry the type " + typeName + ".");
+                }
+
+                return type;
             }
         }
     }
