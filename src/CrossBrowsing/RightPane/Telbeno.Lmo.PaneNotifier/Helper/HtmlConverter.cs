@@ -13,8 +13,9 @@ namespace Telbeno.Lmo.Helper
     {
         /// <summary>
         /// Builds a table of citations, one row each from the start index: a check box whose id
-        /// (chk and the index, followed by a space) is its key in BrowserGadget.checkBoxState,
-        /// the signal's image and title, and the citation's text as a link.
+        /// (chk and the index) is its key in BrowserGadget.checkBoxState, left unquoted and followed
+        /// by a space, where the list view marks a ticked box CHECKED; the signal's image and title,
+        /// and the citation's text as a link.
         /// </summary>
         /// <param name="citations">citations</param>
         /// <param name="start">index of the first citation shown</param>
