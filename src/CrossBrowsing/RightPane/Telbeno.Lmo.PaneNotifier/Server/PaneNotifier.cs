@@ -561,12 +561,12 @@ namespace Telbeno.Lmo.Server
         }
 
         /// <summary>
-        /// This event is raised when the clicked entity name in the right pane for entity search WI-76703
+        /// This event is raised when the clicked entity name in the right pane for entity search
         /// </summary>
         public event Action<object, BrowserGadgetEventArgs, string> OnEntityClickHandler;
 
         /// <summary>
-        /// This method executes when the clicked entity name in the right pane entity search WI-76703
+        /// This method executes when the clicked entity name in the right pane entity search
         /// </summary>
         /// <param name="entity">entity to search</param>
         /// <param name="entityType">type of the entity</param>
