@@ -6,7 +6,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     using Xunit;
 
     /// <summary>
-    /// Job 13: the state of the browser tabs, asked of the right pane's handlers.
+    /// The state of the browser tabs, asked of the right pane's handlers.
     /// </summary>
     public class BrowserTabStateTests
     {

@@ -11,12 +11,12 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 4 and 5: the citation analysis and the validation views of a context.
+    /// The citation analysis and the validation views of a context.
     /// </summary>
     public class CitationViewTests
     {
         /// <summary>
-        /// Job 4: one analysis row per signal group present, under one logged event; undo resets; AU counts unrecognised citations.
+        /// One analysis row per signal group present, under one logged event; undo resets; AU counts unrecognised citations.
         /// </summary>
         [Fact]
         public void CitedCasesGiveOneAnalysisRowPerSignalUnderOneEvent()
@@ -47,7 +47,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 5: cite by cite picks the n-th citation of the signal (of the story, when one is given) and indicates it.
+        /// Cite by cite picks the n-th citation of the signal (of the story, when one is given) and indicates it.
         /// </summary>
         [Fact]
         public void CiteByCitePicksTheNthCitationAndIndicatesIt()
@@ -68,7 +68,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 5: the list view gives the HTML of the citations, ticked boxes CHECKED, and keeps the whole list for delivery.
+        /// The list view gives the HTML of the citations, ticked boxes CHECKED, and keeps the whole list for delivery.
         /// </summary>
         [Fact]
         public void ListViewMarksTickedCitationsChecked()
@@ -88,7 +88,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 5: the context view builds the CinConTemplate URL of the page's citations; CA takes its own view type.
+        /// The context view builds the CinConTemplate URL of the page's citations; CA takes its own view type.
         /// </summary>
         [Fact]
         public void ContextViewBuildsTheTemplateUrlForEachAdaptation()

@@ -19,7 +19,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     public class EventLogTests
     {
         /// <summary>
-        /// Job 1: the document is stored with an Init event; set again, it keeps its Init event; an empty id changes nothing.
+        /// The document is stored with an Init event; set again, it keeps its Init event; an empty id changes nothing.
         /// </summary>
         [Fact]
         public void SetDocumentPropertiesStoresTheDocumentAndKeepsItsInitEvent()
@@ -47,7 +47,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 11: the document tools event is stored under the given parent.
+        /// The document tools event is stored under the given parent.
         /// </summary>
         [Fact]
         public void DocumentToolsEventIsStoredUnderItsParent()
@@ -63,7 +63,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 6: search, suggest and entity click reach their handlers with the logged event as parent;
+        /// Search, suggest and entity click reach their handlers with the logged event as parent;
         /// the research browser URL goes to search when it has a search option, else to the URL tab.
         /// </summary>
         [Fact]
@@ -97,7 +97,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 6: each precedents mode reaches the handler under its logged event; blank text does nothing.
+        /// Each precedents mode reaches the handler under its logged event; blank text does nothing.
         /// </summary>
         [Fact]
         public void PrecedentsReachTheHandlerInTheirModeAndBlankTextDoesNothing()
@@ -121,7 +121,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 7: the citator report reaches the handler under an event whose parent follows the last document operation.
+        /// The citator report reaches the handler under an event whose parent follows the last document operation.
         /// </summary>
         [Fact]
         public void CitatorReportIsLoggedUnderTheLastDocumentOperation()
@@ -152,7 +152,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 8: the generic URL reaches the handler with its tab name, under a logged event.
+        /// The generic URL reaches the handler with its tab name, under a logged event.
         /// </summary>
         [Fact]
         public void GenericUrlReachesTheHandlerUnderALoggedEvent()
@@ -170,7 +170,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 9: the handler gets the entity type that the entity's type names; a company with a URL is CompanyUrl.
+        /// The handler gets the entity type that the entity's type names; a company with a URL is CompanyUrl.
         /// </summary>
         [Fact]
         public void EntityDataReachesTheHandlerWithItsEntityType()
@@ -194,7 +194,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 10: the page of the link is downloaded and its title handed on.
+        /// The page of the link is downloaded and its title handed on.
         /// </summary>
         [Fact]
         public void OpenLinkHandsOnThePageTitle()

@@ -10,12 +10,12 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 12, 15 and 16: commands to the left pane over the pipe, and broadcasts.
+    /// Commands to the left pane over the pipe, and broadcasts.
     /// </summary>
     public class LeftPaneTests
     {
         /// <summary>
-        /// Job 15: each command reaches the left pane stand-in with its arguments.
+        /// Each command reaches the left pane stand-in with its arguments.
         /// </summary>
         [Fact]
         public void CommandsReachTheLeftPaneWithTheirArguments()
@@ -59,7 +59,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 12: the pinned items handlers are raised, and the pinned items commands reach the left pane.
+        /// The pinned items handlers are raised, and the pinned items commands reach the left pane.
         /// </summary>
         [Fact]
         public void PinnedItemsRaiseHandlersAndReachTheLeftPane()
@@ -95,7 +95,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 16: broadcasts reach the listeners registered for them, and the pane manager hears that the research browser loaded.
+        /// Broadcasts reach the listeners registered for them, and the pane manager hears that the research browser loaded.
         /// </summary>
         [Fact]
         public void BroadcastsReachRegisteredListeners()

@@ -5,7 +5,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     using Xunit;
 
     /// <summary>
-    /// Job 17: the progress window and the marquee progress control, under Xvfb.
+    /// The progress window and the marquee progress control, under Xvfb.
     /// </summary>
     public class ProgressTests
     {

@@ -13,12 +13,12 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 2, 3 and 14: citations and gadget pages from the research service stand-in.
+    /// Citations and gadget pages from the research service stand-in.
     /// </summary>
     public class ServiceTests
     {
         /// <summary>
-        /// Job 2: the document's text reaches the service, its count comes back, and the operation is logged under the init event.
+        /// The document's text reaches the service, its count comes back, and the operation is logged under the init event.
         /// </summary>
         [Fact]
         public void GetCitationsCountsTheCitationsOfTheTextAndLogsTheOperation()
@@ -49,7 +49,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 3: each operation is named for instrumentation and logged under the init event.
+        /// Each operation is named for instrumentation and logged under the init event.
         /// </summary>
         [Fact]
         public void InstrumentationNamesEachOperationAndLogsIt()
@@ -66,7 +66,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 14: a search page is filled with the service's data, its images encoded; text with no words has no data.
+        /// A search page is filled with the service's data, its images encoded; text with no words has no data.
         /// </summary>
         [Fact]
         public void SearchPageIsFilledFromTheService()
@@ -85,7 +85,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 14: the report and entity pages come from the context; a new page has no data; an unknown page is null.
+        /// The report and entity pages come from the context; a new page has no data; an unknown page is null.
         /// </summary>
         [Fact]
         public void ReportEntityAndNewPagesComeFromTheContext()
@@ -111,7 +111,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 14: the switches: BackgroundWithDUI=false sends background straight to the service; NZ strips macrons.
+        /// The switches: BackgroundWithDUI=false sends background straight to the service; NZ strips macrons.
         /// </summary>
         [Fact]
         public void SwitchesChangeWhereAndHowPagesAreFilled()
@@ -126,7 +126,7 @@ namespace Telbeno.Lmo.PaneNotifier.Tests
         }
 
         /// <summary>
-        /// Job 14: a reloaded gadget is filled from its query, with the jurisdiction put in; an empty query throws.
+        /// A reloaded gadget is filled from its query, with the jurisdiction put in; an empty query throws.
         /// </summary>
         [Fact]
         public void RefreshGadgetFillsThePageFromItsQuery()
