@@ -824,7 +824,7 @@ namespace Telbeno.Lmo.Server
                     eventArgs.ParentEventId = parentId;
                 }
                
-                string testadaptation = TelbenoConfiguration.TelbenoConfigurationInstance.GetSingleBrandValue("Adaptation");
+                string adaptation = TelbenoConfiguration.TelbenoConfigurationInstance.GetSingleBrandValue("Adaptation");
                 switch (selectedCitation.Type)
                 {
                     case "caseCitation":
@@ -833,7 +833,7 @@ namespace Telbeno.Lmo.Server
                             citatorType = InstrumentationCategory.Citation_US_Court_Decision.ToString();
                             break;
                         }
-                        if (Convert.ToString(testadaptation).Equals("CA"))
+                        if (adaptation.Equals("CA"))
                         {
                             citatorType = InstrumentationCategory.Citation_Legislation.ToString();
                         }
@@ -844,7 +844,7 @@ namespace Telbeno.Lmo.Server
 
                         break;
                     case "legisCitation":
-                        if (Convert.ToString(testadaptation).Equals("CA"))
+                        if (adaptation.Equals("CA"))
                         {
                             citatorType = InstrumentationCategory.Citation_Legislation.ToString();
                         }
@@ -854,7 +854,7 @@ namespace Telbeno.Lmo.Server
 
                         break;
                     case "caseName":
-                        if (!Convert.ToString(testadaptation).Equals("CA"))
+                        if (!adaptation.Equals("CA"))
                         {
                             citatorType = InstrumentationCategory.Citation_Not_US_Court_Decision.ToString();
                         }
