@@ -134,11 +134,9 @@ namespace Telbeno.Lmo.Server
             }
 
             NavigatorReturnDtoEventArgs navigator = CommunicationHelper.GetNavigator(selectedCitation, pageNumber, totalNumber);
-            int count = 0;
             navigator.ParentEventId = PullCitationsEventId;
-            CitationAnalysis citationAnalysis = null;
             IEnumerable<CiteContext> citeContexts;
-            citationAnalysis = BuildNavigationListForAll(navigator, citationAnalysis, count, out citeContexts);
+            BuildNavigationListForAll(navigator, null, 0, out citeContexts);
             OnShowCitedCasesEventHandler(this, navigator);
         }
 
@@ -1402,8 +1400,7 @@ namespace Telbeno.Lmo.Server
         public XDocument ReadConfigNodes(string searchText, string pageId, string additionalParameters)
         {
             //Check for Switches
-            string config = String.Empty;
-            config = TelbenoConfiguration.TelbenoConfigurationInstance.GetSingleValue("BackgroundWithDUI");
+            string config = TelbenoConfiguration.TelbenoConfigurationInstance.GetSingleValue("BackgroundWithDUI");
 
             if (config == "false" && additionalParameters == DocumentOperation.Background.ToString())  
             {
