@@ -1815,7 +1815,7 @@ namespace Telbeno.Lmo.Server
                 Count = signalArray.Length.ToString("G", CultureInfo.CurrentCulture),
                 NameOfCitationType = SignalList.GetTitle(signalId),
                 ImageLocation = setImage ? SignalList.GetImageLocation(signalId) : string.Empty,
-                StoryType = 0
+                StoryType = WordStoryType.None
             };
         }
 
@@ -1828,7 +1828,7 @@ namespace Telbeno.Lmo.Server
         private ICitation GetCiteByCiteView(NavigatorReturnDtoEventArgs dtoNavigator, ICitation cite)
         {
             int totalCount = 0;
-            if (dtoNavigator.StoryType == 0)
+            if (dtoNavigator.StoryType == WordStoryType.None)
             {
                 if (dtoNavigator.SignalId == -2)
                 {
@@ -1966,7 +1966,7 @@ namespace Telbeno.Lmo.Server
             Array citations = null;
             entireCitationsArrayList = null;
             int totalCount = 0;
-            if (dtoNavigator.StoryType == 0)
+            if (dtoNavigator.StoryType == WordStoryType.None)
             {
                 if (dtoNavigator.SignalId == -2)
                 {
